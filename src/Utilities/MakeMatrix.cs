@@ -27,7 +27,7 @@ namespace TALDANEX.Utilities
             //翻转
             main_matrix.Scale(1, -1, MatrixOrder.Append);
             main_matrix.Translate(0, 2 * b, MatrixOrder.Append);
-            main_matrix.RotateAt(-(float)angle.Radians, new PointF(a, b), MatrixOrder.Append);
+            main_matrix.RotateAt(-(float)(angle.Radians * 180 / Math.PI), new PointF(a, b), MatrixOrder.Append);
 
             return main_matrix;
         }
@@ -67,7 +67,7 @@ namespace TALDANEX.Utilities
             //翻转
             main_matrix.Scale(1, -1, MatrixOrder.Append);
             main_matrix.Translate(0, windowH + margin, MatrixOrder.Append);
-            main_matrix.RotateAt(-(float)angle.Radians, new PointF(a, b), MatrixOrder.Append);
+            main_matrix.RotateAt(-(float)(angle.Radians * 180 / Math.PI), new PointF(a, b), MatrixOrder.Append);
 
             return main_matrix;
         }
@@ -101,7 +101,7 @@ namespace TALDANEX.Utilities
             main_matrix.Scale(1, -1, MatrixOrder.Append);
             main_matrix.Translate(0, 2 * b, MatrixOrder.Append);
 
-            main_matrix.RotateAt(-(float)angle.Radians, new PointF(a, b), MatrixOrder.Append);
+            main_matrix.RotateAt(-(float)(angle.Radians * 180 / Math.PI), new PointF(a, b), MatrixOrder.Append);
 
             return main_matrix;
         }

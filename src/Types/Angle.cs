@@ -1,0 +1,12 @@
+namespace TALDANEX.Types
+{
+    public struct Angle
+    {
+        public Angle(double radians)
+        {
+            Radians = radians;
+        }
+
+        public double Radians { get; }
+    }
+}
