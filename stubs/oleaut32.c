@@ -1,4 +1,4 @@
-/* Stand-in for Windows' oleaut32.dll, so that OleVariantUtils runs on Linux: only SafeArrayCreate, as OleVariantUtils declares it. */
+/* Stand-in for Windows' oleaut32.dll, so that OleVariantUtils runs on Linux: only SafeArrayCreate and SafeArrayDestroy, as OleVariantUtils declares them. */
 #include <stdlib.h>
 
 typedef struct { unsigned int cElements; int lLbound; } SAFEARRAYBOUND;
@@ -54,4 +54,14 @@ SAFEARRAY *SafeArrayCreate(unsigned short vt, int cDims, const SAFEARRAYBOUND *r
     return NULL;
   }
   return psa;
+}
+
+/* frees the data and the descriptor; E_INVALIDARG for no array */
+int SafeArrayDestroy(SAFEARRAY *psa)
+{
+  if (psa == NULL)
+    return (int)0x80070057;
+  free(psa->pvData);
+  free(psa);
+  return 0;
 }

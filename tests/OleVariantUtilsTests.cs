@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using TALDANEX.Utilities;
 using Xunit;
 
@@ -13,6 +14,13 @@ namespace TALDANEX.Tests
       Assert.Equal("Invalide Dim param of create SafeArray", odd.Message);
 
       OleVariantUtils.CreateSafeArray(OleVarType.varInteger, 0, 4);
+
+      long before = Process.GetCurrentProcess().VirtualMemorySize64;
+      for (int i = 0; i < 10; i++)
+      {
+        OleVariantUtils.CreateSafeArray(OleVarType.varDouble, 0, 12500000);
+      }
+      Assert.True(Process.GetCurrentProcess().VirtualMemorySize64 - before < 500000000, "the native arrays are not destroyed");
     }
 
     [Fact]

@@ -64,6 +64,9 @@ namespace TALDANEX.Utilities
     [DllImport("oleaut32.dll", EntryPoint = "SafeArrayCreate")]
     private static extern IntPtr SafeArrayCreate(OleVarType vt, int cDims, tagSAFEARRAYBOUND[] rgsabound);
 
+    [DllImport("oleaut32.dll", EntryPoint = "SafeArrayDestroy")]
+    private static extern int SafeArrayDestroy(IntPtr psa);
+
     [DllImport("ole32.dll", EntryPoint = "CoInitializeEx")]
     public static extern int CoInitializeEx(IntPtr pvReserved, COMInitOption coInit);
 
@@ -94,6 +97,7 @@ namespace TALDANEX.Utilities
 
       IntPtr pResult = (IntPtr)(&v);
       object obj = Marshal.GetObjectForNativeVariant(pResult);
+      SafeArrayDestroy(pVarArray);
       return obj;
     }
   }
