@@ -52,15 +52,15 @@ namespace TALDANEX.Utilities
             float worldX = CenterPoint.X - worldW / 2;
             float worldY = CenterPoint.Y + worldH / 2;
             Matrix main_matrix = new Matrix();
-            float zoomXY = (float)(1 / Math.Max(worldW / (windowW - MarginLeft - MarginRight), worldH / (windowH - MarginTop - MarginBottom))); //根据世界和窗口宽高比确定放大倍数
+            float zoomXY = 1 / Math.Max(worldW / (windowW - MarginLeft - MarginRight), worldH / (windowH - MarginTop - MarginBottom)); //根据世界和窗口宽高比确定放大倍数
 
             main_matrix.Scale(zoomXY, zoomXY, MatrixOrder.Append);
 
             float a = MarginLeft;   //w左上角的位置
             float b = windowH - MarginBottom;
 
-            float txx = (float)(a - worldX * zoomXY); //这就是translate参数的求法
-            float tyy = (float)(b - worldY * zoomXY);
+            float txx = a - worldX * zoomXY; //这就是translate参数的求法
+            float tyy = b - worldY * zoomXY;
             float margin = MarginTop - MarginBottom;
             main_matrix.Translate(txx, tyy, MatrixOrder.Append);
 
