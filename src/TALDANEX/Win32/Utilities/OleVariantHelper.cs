@@ -46,7 +46,7 @@ namespace TALDANEX.Utilities
     [FieldOffset(0)]
     public OleVarType varType;
     [FieldOffset(2)]
-    public unsafe fixed byte pathName[14];
+    public unsafe fixed byte data[14];
     [FieldOffset(8)]
     public int vInt;
     [FieldOffset(8)]
