@@ -95,8 +95,7 @@ namespace TALDANEX.Utilities
       v.varType = varType | OleVarType.varArray;
       v.VarArrayRef = pVarArray;
 
-      IntPtr pResult = (IntPtr)(&v);
-      object obj = Marshal.GetObjectForNativeVariant(pResult);
+      object obj = Marshal.GetObjectForNativeVariant((IntPtr)(&v));
       SafeArrayDestroy(pVarArray);
       return obj;
     }
